@@ -120,9 +120,9 @@ public class HeadController : MonoBehaviour
         }
         else
         {
-            // Both sides retreat toward -X. Each head is then clamped to within eight press-steps
-            // of the swing position, on its own side.
-            currentPositionX -= retreatSpeed * Time.deltaTime; //don't move
+            // The left head retreats toward -X and the right head toward +X. Each head is then clamped
+            // to within eight press-steps of the swing position, on its own side.
+            currentPositionX -= (isThisRightOne ? -1 : 1) * retreatSpeed * Time.deltaTime; //don't move
 
             //make sure when it comes back it won't get over the key-down point
             if (isThisRightOne == false)
@@ -156,7 +156,7 @@ public class HeadController : MonoBehaviour
 
         if (isThisRightOne == true && ifRightCanBeControlled == false)
         {
-            currentPositionX -= 2 * retreatSpeed * Time.deltaTime;
+            currentPositionX += 2 * retreatSpeed * Time.deltaTime;
 
             //finetune
             if (currentPositionX <= positionX + 0.05f && currentPositionX >= positionX - 0.05f)
