@@ -65,7 +65,7 @@ public static class Program
     {
         GameController gc = GameScene.controller;
         Transform cam = gc.cameraInUse.transform;
-        float focus = gc.m_Volume.settings[0] is DepthOfField dof ? dof.focusDistance : 0;
+        float focus = ((DepthOfField)gc.m_Volume.settings[0]).focusDistance;
         string limp = !gc.left.enabled ? "left" : !gc.right.enabled ? "right" : "-";
         return $"L{Pos(gc.head1.activeSelf ? gc.head1 : gc.fakeHead1)} R{Pos(gc.head2.activeSelf ? gc.head2 : gc.fakeHead2)}"
             + $" hits {gc.left.rightCount}:{gc.right.leftCount} cam{Pos(cam.gameObject)} pitch {cam.rotation.eulerAngles.x:0.0}"

@@ -88,7 +88,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Return, Space }
+    public enum KeyCode { Return, Space }
 
     public static class Input
     {

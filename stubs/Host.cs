@@ -138,7 +138,7 @@ namespace UnityEngine
 
         static List<T> Active<T>() where T : Component
         {
-            return objects.ToList().Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
+            return objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
         }
 
         static void Call(MonoBehaviour b, string message, params object[] args)
