@@ -123,6 +123,12 @@ public class GameController : MonoBehaviour
         m_Volume = PostProcessManager.instance.QuickVolume(gameObject.layer, 100f, ppDOF);
     }
 
+    // The quick volume and its profile outlive a scene reload, so a replay would pile them up.
+    void OnDestroy()
+    {
+        RuntimeUtilities.DestroyVolume(m_Volume, true, true);
+    }
+
     // Update is called once per frame
     void Update()
     {

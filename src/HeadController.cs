@@ -143,12 +143,12 @@ public class HeadController : MonoBehaviour
 
         if (isThisRightOne == false && ifLeftCanBeControlled == false)
         {
-            // After a hit, the head retreats at double speed until it is within 0.05 of the swing
-            // X, then control is restored.
+            // After a hit, the head retreats at double speed until it is back within 0.05 of the
+            // swing X or past it, then control is restored.
             currentPositionX -= 2 * retreatSpeed * Time.deltaTime;
 
             //finetune
-            if (currentPositionX <= positionX + 0.05f && currentPositionX >= positionX - 0.05f)
+            if (currentPositionX <= positionX + 0.05f)
             {
                 ifLeftCanBeControlled = true;
             }
@@ -159,7 +159,7 @@ public class HeadController : MonoBehaviour
             currentPositionX += 2 * retreatSpeed * Time.deltaTime;
 
             //finetune
-            if (currentPositionX <= positionX + 0.05f && currentPositionX >= positionX - 0.05f)
+            if (currentPositionX >= positionX - 0.05f)
             {
                 ifRightCanBeControlled = true;
                 //when headball go to backto the original positionX, released the lock

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop, not the engine: the scene's objects, one frame step,
-// a plain physics step with sphere contacts, and the scene reload.
+// a plain physics step with sphere contacts, and the scene reload (OnDestroy on the old scene's scripts).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,6 +52,10 @@ namespace UnityEngine
 
         static void Build(string scene)
         {
+            foreach (MonoBehaviour b in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken).ToList())
+            {
+                Call(b, "OnDestroy");
+            }
             objects.Clear();
             touching.Clear();
             activeScene = scene;

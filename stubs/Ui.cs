@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine's UI, scene and post-processing types, not the engine: no renderer, only the members that src/ calls.
+using System.Collections.Generic;
 using UnityEngine.Rendering.PostProcessing;
 
 namespace UnityEngine.UI
@@ -68,10 +69,23 @@ namespace UnityEngine.Rendering.PostProcessing
     public class PostProcessManager
     {
         public static readonly PostProcessManager instance = new PostProcessManager();
+        // Quick volumes are not part of the scene: a reload keeps them until they are destroyed.
+        internal readonly List<PostProcessVolume> volumes = new List<PostProcessVolume>();
 
         public PostProcessVolume QuickVolume(int layer, float priority, params PostProcessEffectSettings[] settings)
         {
-            return new PostProcessVolume { settings = settings };
+            PostProcessVolume volume = new PostProcessVolume { settings = settings };
+            volumes.Add(volume);
+            return volume;
+        }
+    }
+
+    public static class RuntimeUtilities
+    {
+        // The stand-in's volume is its own profile and object, so either flag releases it.
+        public static void DestroyVolume(PostProcessVolume volume, bool destroyProfile, bool destroyGameObject)
+        {
+            PostProcessManager.instance.volumes.Remove(volume);
         }
     }
 }

@@ -135,11 +135,16 @@ public class GameTests
         Assert.Equal(1, gc.right.leftCount);
         Assert.Equal(1, gc.left.rightCount);
         Assert.Contains("Hit the right one", log.ToString());
+
+        //a head hit at rest gets control back too
+        Frames(30);
+        Hit(gc.right, KeyCode.Return, gc.left.body, -1, false);
+        Hit(gc.left, KeyCode.Space, gc.right.body, 1, false);
     }
 
-    void Hit(HeadController hc, KeyCode key, GameObject enemy, float forward)
+    void Hit(HeadController hc, KeyCode key, GameObject enemy, float forward, bool thrustFirst = true)
     {
-        Host.Step(key);
+        Host.Step(thrustFirst ? new[] { key } : new KeyCode[0]);
         Frames(1);
         Vector3 home = enemy.transform.position;
         enemy.transform.position = hc.transform.position;
