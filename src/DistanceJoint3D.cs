@@ -15,7 +15,7 @@ public class DistanceJoint3D : MonoBehaviour
     void Start()
     {
         rb = GetComponent<Rigidbody>();
-        targetDistance = Vector3.Distance(transform.position, neighbor.transform.position);
+        targetDistance = Vector3.Distance(transform.position, neighbor.position);
     }
 
     // Update is called once per frame

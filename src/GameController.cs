@@ -182,7 +182,7 @@ public class GameController : MonoBehaviour
             // and rangeZ 0.05.
             if (target3XOffset > 0)
             {
-                left.GetComponent<HeadController>().enabled = false;
+                left.enabled = false;
                 left.GetComponent<Rigidbody>().isKinematic = false;
                 if (right.rangeY < 0)
                 {
@@ -213,7 +213,7 @@ public class GameController : MonoBehaviour
             }
             else if (target3XOffset < 0)
             {
-                right.GetComponent<HeadController>().enabled = false;
+                right.enabled = false;
                 right.GetComponent<Rigidbody>().isKinematic = false;
                 if (left.rangeY < 0)
                 {
@@ -342,8 +342,7 @@ public class GameController : MonoBehaviour
             if(bgOpacity >= 1)
             {
                 //replay the game
-                Scene m_Scene = SceneManager.GetActiveScene();
-                SceneManager.LoadScene(m_Scene.name);
+                SceneManager.LoadScene(SceneManager.GetActiveScene().name);
             }
         }
     }
