@@ -91,7 +91,7 @@ public static class GameScene
         hc.body = body;
         //blank placeholders for the hit sounds
         hc.hitSoundEffects = new AudioClip[5];
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < hc.hitSoundEffects.Length; i++)
         {
             hc.hitSoundEffects[i] = new AudioClip { name = "hit" + (i + 1) };
         }

@@ -56,7 +56,7 @@ public static class Program
             Host.Step(keys.ToArray());
             if (frame % 30 == 0)
             {
-                Console.WriteLine($"{frame / 60f,6:0.0}s " + Screen());
+                Console.WriteLine($"{frame * Time.deltaTime,6:0.0}s " + Screen());
             }
         }
     }
